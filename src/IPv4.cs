@@ -30,8 +30,8 @@ class IPv4
             Console.Write("Adresse IP : ");
             Console.ResetColor();
             string ipAddress = Console.ReadLine();
-            // The exit check ignores case, so "EXIT" also quits.
-            if (ipAddress.ToLower() == "exit")
+            // The exit check ignores case, so "EXIT" also quits, and so does the end of the input.
+            if (ipAddress == null || ipAddress.ToLower() == "exit")
             {
                 repeat = false;
                 Console.WriteLine("\n              :)");
@@ -44,9 +44,9 @@ class IPv4
             await GetGeoInfoFromIP(ipAddress);
 
             Console.WriteLine("\nVoulez-vous effectuer une nouvelle recherche ? (O/N) ");
-            string response = Console.ReadLine().ToUpper();
-            // The answer is upper-cased first, so "o" and "O" both continue. Any other answer ends
-            // the loop.
+            string response = Console.ReadLine()?.ToUpper();
+            // The answer is upper-cased first, so "o" and "O" both continue. Any other answer, or
+            // the end of the input, ends the loop.
             repeat = response == "O";
             }
             

@@ -8,7 +8,8 @@ public class ProgramTests
 {
     // Runs the built program with these lines as its input. Its lookups go through http_proxy to a
     // responder on 127.0.0.1 that answers by the query: "fail" gets a failed status, "500" that
-    // HTTP code, any other a success naming the query. Returns the output and the queries asked.
+    // HTTP code, any other a success naming the query. Checks that the program exits cleanly and
+    // returns the output and the queries asked.
     static async Task<(string Output, List<string> Queries)> Run(params string[] lines)
     {
         var queries = new List<string>();
@@ -39,6 +40,7 @@ public class ProgramTests
         program.StandardInput.Close();
         string output = await program.StandardOutput.ReadToEndAsync();
         await program.WaitForExitAsync();
+        Assert.Equal(0, program.ExitCode);
         return (output, queries);
     }
 
@@ -85,5 +87,10 @@ public class ProgramTests
         (output, queries) = await Run("1.1.1.1", "x");
         Assert.EndsWith("(O/N) \n", output);
         Assert.Single(queries);
+
+        // The end of the input quits too, at either prompt.
+        (output, _) = await Run("1.1.1.1", "O");
+        Assert.EndsWith("Adresse IP : \n              :)\n", output);
+        await Run("1.1.1.1");
     }
 }
