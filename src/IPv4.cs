@@ -12,11 +12,10 @@ class IPv4
 
         string title = "IPTool by Zentrix";
         int width = Console.WindowWidth;
-        int titleLength = title.Length;
         // Centers the title. For example, width 80 and a 17-character title give 31 leading
         // spaces. The window must be at least as wide as the title, because a negative count makes
         // new string throw.
-        int spaces = (width - titleLength) / 2;
+        int spaces = (width - title.Length) / 2;
         Console.WriteLine(new string('=', width));
         Console.WriteLine(new string(' ', spaces) + title);
         Console.WriteLine(new string('=', width) + "\n");
